@@ -312,8 +312,12 @@ namespace LMLabel
 
         private void headingcbo_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // The opening and closing tags are built from the selected item's text, so the item
+            // list must hold the tag names themselves.
+            headtlbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("<", headingcbo.SelectedItem), ">"));
+            headblbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("</", headingcbo.SelectedItem), ">"));
             // While Init has not finished, index changes come from loading the object, not from
-            // the user, and must not be recorded.
+            // the user, and must not be recorded; the tags above still show the loaded level.
             if (!m_blnInitDone)
                 return;
             object pObject = m_objwrp;
@@ -322,10 +326,6 @@ namespace LMLabel
             m_kernel.PushUndoModifyObject(ref pObject, false);
             m_objwrp = (CLMObject)pObject;
             
-            // The opening and closing tags are built from the selected item's text, so the item
-            // list must hold the tag names themselves.
-            headtlbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("<", headingcbo.SelectedItem), ">"));
-            headblbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("</", headingcbo.SelectedItem), ">"));
             // Converts back to the 1-based level: index 2 is stored as 3.
             m_label.m_heading = checked(headingcbo.SelectedIndex + 1);
             

@@ -48,6 +48,8 @@ namespace Tests
                 Assert.Equal("en", panel.lang);
                 Assert.Equal("US", panel.slang);
                 Assert.Equal("h3", panel.headingcbo.Text);
+                Assert.Equal("<h3>", panel.headtlbl.Text);
+                Assert.Equal("</h3>", panel.headblbl.Text);
                 Assert.Equal("Title", panel.headertxt.Text);
                 Assert.False(panel.PanelName.Visible);
                 Assert.Empty(kernel.UndoSteps);
@@ -129,6 +131,7 @@ namespace Tests
                 OBJLabel other = new OBJLabel { m_heading = 5, m_text = "Other", ObjectName = "Label2" };
                 panel.Reset(other, new CLMObject(kernel));
                 Assert.Equal("h5", panel.headingcbo.Text);
+                Assert.Equal("<h5>", panel.headtlbl.Text);
                 Assert.Equal("Other", panel.headertxt.Text);
                 Assert.Empty(kernel.UndoSteps);
             }
