@@ -69,7 +69,7 @@ namespace LMLabel
         protected override void Dispose(bool disposing)
         {
             if (disposing)
-                if (!(components is null))
+                if (components != null)
                     components.Dispose();
             base.Dispose(disposing);
         }
@@ -92,14 +92,11 @@ namespace LMLabel
             {
                 // Moving the handler from the old button to the new one keeps exactly one Click
                 // subscription when the control is replaced.
-                EventHandler obj = Button1_Click;
-                Button button = _Button1;
-                if (!(button is null))
-                    button.Click -= obj;
+                if (_Button1 != null)
+                    _Button1.Click -= Button1_Click;
                 _Button1 = value;
-                button = _Button1;
-                if (!(button is null))
-                    button.Click += obj;
+                if (_Button1 != null)
+                    _Button1.Click += Button1_Click;
             }
         }
 
@@ -115,14 +112,11 @@ namespace LMLabel
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler obj = headingcbo_SelectedIndexChanged;
-                ComboBox box = _headingcbo;
-                if (!(box is null))
-                    box.SelectedIndexChanged -= obj;
+                if (_headingcbo != null)
+                    _headingcbo.SelectedIndexChanged -= headingcbo_SelectedIndexChanged;
                 _headingcbo = value;
-                box = _headingcbo;
-                if (!(box is null))
-                    box.SelectedIndexChanged += obj;
+                if (_headingcbo != null)
+                    _headingcbo.SelectedIndexChanged += headingcbo_SelectedIndexChanged;
             }
         }
 
@@ -136,24 +130,19 @@ namespace LMLabel
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                KeyEventHandler obj = headertxt_KeyUp;
-                EventHandler obj1 = headertxt_GotFocus;
-                EventHandler obj2 = headertxt_LostFocus;
-                TextBox box = _headertxt;
-                if (!(box is null))
+                if (_headertxt != null)
                 {
-                    box.KeyUp -= obj;
-                    box.GotFocus -= obj1;
-                    box.LostFocus -= obj2;
+                    _headertxt.KeyUp -= headertxt_KeyUp;
+                    _headertxt.GotFocus -= headertxt_GotFocus;
+                    _headertxt.LostFocus -= headertxt_LostFocus;
                 }
 
                 _headertxt = value;
-                box = _headertxt;
-                if (!(box is null))
+                if (_headertxt != null)
                 {
-                    box.KeyUp += obj;
-                    box.GotFocus += obj1;
-                    box.LostFocus += obj2;
+                    _headertxt.KeyUp += headertxt_KeyUp;
+                    _headertxt.GotFocus += headertxt_GotFocus;
+                    _headertxt.LostFocus += headertxt_LostFocus;
                 }
             }
         }
