@@ -303,10 +303,11 @@ namespace LMLabel
         {
             // The opening and closing tags are built from the selected item's text, so the item
             // list must hold the tag names themselves.
-            headtlbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("<", headingcbo.SelectedItem), ">"));
-            headblbl.Text = Conversions.ToString(Operators.ConcatenateObject(Operators.ConcatenateObject("</", headingcbo.SelectedItem), ">"));
+            headtlbl.Text = "<" + headingcbo.SelectedItem + ">";
+            headblbl.Text = "</" + headingcbo.SelectedItem + ">";
             // While Init has not finished, index changes come from loading the object, not from
-            // the user, and must not be recorded; the tags above still show the loaded level.
+            // the user, and must not be recorded.
+            // The tags above still show the loaded level.
             if (!m_blnInitDone)
                 return;
             object pObject = m_objwrp;
