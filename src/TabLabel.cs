@@ -360,12 +360,10 @@ namespace LMLabel
               m_label.m_text = headertxt.Text;
               m_kernel.ReflectPropertyChange(m_label.ObjectName);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // Any exception while committing is recorded and cleared at once, so a failed
+                // Any exception while committing is swallowed, so a failed
                 // commit leaves the panel open with no error shown.
-                ProjectData.SetProjectError(ex);
-                ProjectData.ClearProjectError();
             }
         }
 
